@@ -1,0 +1,155 @@
+using UnityEngine;
+
+/// <summary>
+/// On-screen steering wheel. angle builds up from touch drags, is held within ±360, and springs
+/// back toward 0 at backSpeed degrees per second after release.
+/// </summary>
+public class PanCtrl : MonoBehaviour
+{
+    public float angle;
+
+    private float nowAngle;
+    private Vector2 panCenter;
+    private Vector2 cPoint;
+
+    private Vector2 sPoint;
+    public Camera UIcamera;
+
+    private bool isTouch;
+
+    private int fId;
+
+    private Touch nowTouch;
+
+    public float backSpeed = 50f;
+    private int fint = -1;
+    private tk2dSprite sprite;
+
+    // Use this for initialization
+    private void Start()
+    {
+        // The wheel's centre in screen pixels; touch positions are measured from it. It is taken
+        // once, so moving the wheel later leaves it stale.
+        Vector3 pos = UIcamera.WorldToScreenPoint(transform.position);
+        panCenter.Set(pos.x, pos.y);
+        sprite = base.GetComponent<tk2dSprite>();
+        sprite.color = new Color(1f, 1f, 1f, 0.6f);
+    }
+
+    // Update is called once per frame
+    private void Update()
+    {
+        // Click check
+
+        if (!isTouch)
+        {
+            for (int i = 0; i < Input.touchCount; i++)
+            {
+                Touch touch = Input.GetTouch(i);
+
+                Ray ray = this.UIcamera.ScreenPointToRay(touch.position);
+                RaycastHit hit;
+                bool isCollider = false;
+
+                // Only a touch that begins on the wheel's collider grabs it; fId then follows that
+                // finger across frames.
+                isCollider = base.collider.Raycast(ray, out hit, 100000000);
+                if (isCollider == true && touch.phase == TouchPhase.Began)
+                {
+                    isTouch = true;
+                    sprite.color = new Color(1f, 1f, 1f, 1f);
+                    fId = touch.fingerId;
+                    nowTouch = touch;
+                    fint = i;
+                    cPoint.Set(nowTouch.position.x, nowTouch.position.y);
+                    cPoint = cPoint - panCenter;
+                    sPoint = cPoint;
+                    break;
+                }
+            }
+        }
+        else
+        {
+            for (int i = 0; i < Input.touchCount; i++)
+            {
+                Touch touch = Input.GetTouch(i);
+                // Only the grabbing finger's Ended phase releases the wheel; a Canceled phase does
+                // not.
+                if (touch.phase == TouchPhase.Ended && touch.fingerId == fId)
+                {
+                    isTouch = false;
+                    sprite.color = new Color(1f, 1f, 1f, 0.6f);
+                    break;
+                }
+            }
+        }
+
+        // PAN ROTATE
+        if (isTouch == true)
+        {
+            foreach (Touch t in Input.touches)
+            {
+                if (t.fingerId == fId)
+                {
+                    cPoint = t.position;
+                }
+            }
+
+            cPoint = cPoint - panCenter;
+
+            int isNegative = 0;
+
+            // Direction comes from comparing atan of the two drag vectors' slopes, with
+            // Vector2.Angle giving the size of the turn, which is never negative. atan loses the
+            // quadrant, so the sign can flip as the drag crosses the vertical axis; with x = 0 the
+            // division gives an infinity or NaN.
+            if (Mathf.Atan(cPoint.y / cPoint.x) > Mathf.Atan(sPoint.y / sPoint.x))
+            {
+                isNegative = 1;
+            }
+            else
+            {
+                isNegative = -1;
+            }
+
+            nowAngle = isNegative * Vector2.Angle(cPoint, sPoint);
+
+            angle = angle + nowAngle;
+            nowAngle = 0;
+            // The current point becomes the next frame's reference, so each frame adds only that
+            // frame's change.
+            sPoint = cPoint;
+
+            if (angle > 360)
+            {
+                angle = 360;
+            }
+
+            if (angle < -360)
+            {
+                angle = -360;
+            }
+
+			transform.rotation = Quaternion.Euler(new Vector3(0,0,angle));
+
+        }
+        // PAN GO BACK
+        else
+        {
+            // Ceil makes both checks fail for any angle in (-1, 0], so the return stops within
+            // about one degree of 0 and does not swing back and forth. Example: -0.3 ceils to 0
+            // and stays.
+            if (Mathf.Ceil(angle) > 0)
+            {
+                angle -= backSpeed * Time.deltaTime;
+            }
+
+            if (Mathf.Ceil(angle) < 0)
+            {
+                angle += backSpeed * Time.deltaTime;
+            }
+
+			transform.rotation = Quaternion.Euler(new Vector3(0,0,angle));
+        }
+    }
+}
