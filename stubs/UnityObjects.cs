@@ -18,6 +18,7 @@ namespace UnityEngine
 		public static void Destroy(Object obj) { Engine.Destroy(obj); }
 		public static Object Instantiate(Object original) { return Engine.Instantiate(original); }
 		public static void DontDestroyOnLoad(Object target) { Engine.Keep(target); }
+		internal Object Clone() { return (Object)MemberwiseClone(); }
 
 		// As in Unity, a destroyed object compares equal to null.
 		public static bool operator ==(Object a, Object b)
