@@ -111,6 +111,8 @@ public class Car : MonoBehaviour {
     public void PlayDoorEffect()
     {   
         door.Stop();
+        door.mute = !GameData.isOnSound;
+        door.volume = GameData.soundValue;
         door.Play();
     }
 	
@@ -118,8 +120,8 @@ public class Car : MonoBehaviour {
 	{
         PlayDoorEffect();
 		// Killing running tweens first stops a half-finished close from fighting this open.
-		HOTween.Kill(leftDoor);
-		HOTween.Kill(rightDoor);
+		HOTween.Kill(leftDoor.transform);
+		HOTween.Kill(rightDoor.transform);
 		HOTween.To(leftDoor.transform,m_time,new TweenParms().Prop("localRotation",new Vector3(0,135,0)));
 		HOTween.To(rightDoor.transform,m_time,new TweenParms().Prop("localRotation",new Vector3(0,-135,0)));
 		
@@ -127,8 +129,8 @@ public class Car : MonoBehaviour {
 	
 	public void CloseDoor()
 	{
-		HOTween.Kill(leftDoor);
-		HOTween.Kill(rightDoor);
+		HOTween.Kill(leftDoor.transform);
+		HOTween.Kill(rightDoor.transform);
 		HOTween.To(leftDoor.transform,m_time,new TweenParms().Prop("localRotation",new Vector3(0,0,0)));
 		HOTween.To(rightDoor.transform,m_time,new TweenParms().Prop("localRotation",new Vector3(0,0,0)));
         PlayWhistle();

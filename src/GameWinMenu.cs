@@ -178,11 +178,11 @@ public class GameWinMenu : MonoBehaviour
     {
         this.nextButton.enabled = false;
         GameData.currentLevel++;
-        // Past the last level this loads the level chooser, but execution goes on and still starts
-        // the loading path below.
+        // Past the last level this loads the level chooser instead.
         if (GameData.currentLevel > GameData.totalLevel)
         {
             GameData.LoadChooseLevel();
+            return;
         }
         // FreshLoadLevel takes a zero-based index, hence currentLevel - 1.
         ParkingLotsControl.GetInstance().FreshLoadLevel(GameData.currentLevel - 1);

@@ -73,9 +73,8 @@ public class PanCtrl : MonoBehaviour
             for (int i = 0; i < Input.touchCount; i++)
             {
                 Touch touch = Input.GetTouch(i);
-                // Only the grabbing finger's Ended phase releases the wheel; a Canceled phase does
-                // not.
-                if (touch.phase == TouchPhase.Ended && touch.fingerId == fId)
+                // Only the grabbing finger's Ended or Canceled phase releases the wheel.
+                if ((touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled) && touch.fingerId == fId)
                 {
                     isTouch = false;
                     sprite.color = new Color(1f, 1f, 1f, 0.6f);
@@ -91,19 +90,16 @@ public class PanCtrl : MonoBehaviour
             {
                 if (t.fingerId == fId)
                 {
-                    cPoint = t.position;
+                    cPoint = t.position - panCenter;
                 }
             }
 
-            cPoint = cPoint - panCenter;
-
             int isNegative = 0;
 
-            // Direction comes from comparing atan of the two drag vectors' slopes, with
-            // Vector2.Angle giving the size of the turn, which is never negative. atan loses the
-            // quadrant, so the sign can flip as the drag crosses the vertical axis; with x = 0 the
-            // division gives an infinity or NaN.
-            if (Mathf.Atan(cPoint.y / cPoint.x) > Mathf.Atan(sPoint.y / sPoint.x))
+            // Direction comes from the sign of the cross product of the two drag vectors (positive
+            // when the drag turns counter-clockwise), with Vector2.Angle giving the size of the
+            // turn, which is never negative.
+            if (sPoint.x * cPoint.y - sPoint.y * cPoint.x > 0)
             {
                 isNegative = 1;
             }

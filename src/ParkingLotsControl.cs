@@ -21,7 +21,7 @@ public class ParkingLotsControl : MonoBehaviour {
 				instance=this;
 			}
 			if(instance.gameObject!=gameObject){
-				Destroy (instance.gameObject);
+				Destroy (gameObject);
 				return;
 			}
 		}else{

@@ -43,6 +43,7 @@ public class houseadnew: MonoBehaviour
 		yield return www;
 
 		string[] arr =(www.text.Split (new string[]{"-vg-"},System.StringSplitOptions.None));
+		if(arr.Length<3) yield break;
 
 		bannerurl=arr[1].ToString();
 
@@ -93,6 +94,7 @@ public class houseadnew: MonoBehaviour
 	void OnDestroy()
 	{
 		print ("bye ads");
+		if(bannerimg!=null) Destroy(bannerimg);
 
 	}
 

@@ -48,7 +48,7 @@ public class JobTests
 	{
 		Game.Boot();
 		PlayerPrefs.SetInt("Level1", 2);
-		Game.Do("click Play", "wait 0.1");
+		Game.Do("load ParkingLots", "load StartSurface", "click Play", "wait 0.1");
 		var first = Game.Get<LevelButtonControl>("Button_1");
 		Assert.Equal(new[] { "LightStar", "LightStar", "DarkStar" }, new[] { first.star1, first.star2, first.star3 }.Select(Game.Sprite));
 		var twelfth = Game.Get<LevelButtonControl>("Button_12");
@@ -236,6 +236,9 @@ public class JobTests
 		Assert.False(Game.Obj("WinMenu").activeSelf);
 		Game.Do("enter StopCube1 Car", "enter StopCube2 Car", "wait 2.1", "click WinNext", "wait 2");
 		Assert.Equal("Level2", Application.loadedLevelName);
+		Game.Level(20);
+		Game.Do("enter StopCube1 Car", "enter StopCube2 Car", "wait 2.1", "click WinNext", "wait 2");
+		Assert.Equal("ChooseLevel", Application.loadedLevelName);
 	}
 
 	[Fact]

@@ -41,7 +41,9 @@ public static class AdServer
 	static void Serve(Stream stream)
 	{
 		var reader = new StreamReader(stream);
-		string[] request = reader.ReadLine().Split(' ');
+		string line = reader.ReadLine();
+		if (string.IsNullOrWhiteSpace(line)) return; // the start's readiness probe
+		string[] request = line.Split(' ');
 		while (!string.IsNullOrEmpty(reader.ReadLine())) { }
 		var uri = new Uri(new Uri("http://ads.example/"), request[1]);
 		var query = HttpUtility.ParseQueryString(uri.Query);
