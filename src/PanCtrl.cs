@@ -8,21 +8,18 @@ public class PanCtrl : MonoBehaviour
 {
     public float angle;
 
-    private float nowAngle;
+    private float deltaAngle;
     private Vector2 panCenter;
-    private Vector2 cPoint;
+    private Vector2 currentPoint;
 
-    private Vector2 sPoint;
+    private Vector2 lastPoint;
     public Camera UIcamera;
 
     private bool isTouch;
 
-    private int fId;
-
-    private Touch nowTouch;
+    private int fingerId;
 
     public float backSpeed = 50f;
-    private int fint = -1;
     private tk2dSprite sprite;
 
     // Use this for initialization
@@ -32,7 +29,7 @@ public class PanCtrl : MonoBehaviour
         // once, so moving the wheel later leaves it stale.
         Vector3 pos = UIcamera.WorldToScreenPoint(transform.position);
         panCenter.Set(pos.x, pos.y);
-        sprite = base.GetComponent<tk2dSprite>();
+        sprite = GetComponent<tk2dSprite>();
         sprite.color = new Color(1f, 1f, 1f, 0.6f);
     }
 
@@ -49,21 +46,17 @@ public class PanCtrl : MonoBehaviour
 
                 Ray ray = this.UIcamera.ScreenPointToRay(touch.position);
                 RaycastHit hit;
-                bool isCollider = false;
 
-                // Only a touch that begins on the wheel's collider grabs it; fId then follows that
-                // finger across frames.
-                isCollider = base.collider.Raycast(ray, out hit, 100000000);
-                if (isCollider == true && touch.phase == TouchPhase.Began)
+                // Only a touch that begins on the wheel's collider grabs it; fingerId then follows
+                // that finger across frames.
+                bool onWheel = collider.Raycast(ray, out hit, 100000000);
+                if (onWheel && touch.phase == TouchPhase.Began)
                 {
                     isTouch = true;
                     sprite.color = new Color(1f, 1f, 1f, 1f);
-                    fId = touch.fingerId;
-                    nowTouch = touch;
-                    fint = i;
-                    cPoint.Set(nowTouch.position.x, nowTouch.position.y);
-                    cPoint = cPoint - panCenter;
-                    sPoint = cPoint;
+                    fingerId = touch.fingerId;
+                    currentPoint = touch.position - panCenter;
+                    lastPoint = currentPoint;
                     break;
                 }
             }
@@ -74,7 +67,7 @@ public class PanCtrl : MonoBehaviour
             {
                 Touch touch = Input.GetTouch(i);
                 // Only the grabbing finger's Ended or Canceled phase releases the wheel.
-                if ((touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled) && touch.fingerId == fId)
+                if ((touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled) && touch.fingerId == fingerId)
                 {
                     isTouch = false;
                     sprite.color = new Color(1f, 1f, 1f, 0.6f);
@@ -84,37 +77,37 @@ public class PanCtrl : MonoBehaviour
         }
 
         // PAN ROTATE
-        if (isTouch == true)
+        if (isTouch)
         {
             foreach (Touch t in Input.touches)
             {
-                if (t.fingerId == fId)
+                if (t.fingerId == fingerId)
                 {
-                    cPoint = t.position - panCenter;
+                    currentPoint = t.position - panCenter;
                 }
             }
 
-            int isNegative = 0;
+            int direction;
 
             // Direction comes from the sign of the cross product of the two drag vectors (positive
             // when the drag turns counter-clockwise), with Vector2.Angle giving the size of the
             // turn, which is never negative.
-            if (sPoint.x * cPoint.y - sPoint.y * cPoint.x > 0)
+            if (lastPoint.x * currentPoint.y - lastPoint.y * currentPoint.x > 0)
             {
-                isNegative = 1;
+                direction = 1;
             }
             else
             {
-                isNegative = -1;
+                direction = -1;
             }
 
-            nowAngle = isNegative * Vector2.Angle(cPoint, sPoint);
+            deltaAngle = direction * Vector2.Angle(currentPoint, lastPoint);
 
-            angle = angle + nowAngle;
-            nowAngle = 0;
+            angle = angle + deltaAngle;
+            deltaAngle = 0;
             // The current point becomes the next frame's reference, so each frame adds only that
             // frame's change.
-            sPoint = cPoint;
+            lastPoint = currentPoint;
 
             if (angle > 360)
             {
