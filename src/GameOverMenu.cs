@@ -1,4 +1,5 @@
 using System.Collections;
+using Holoville.HOTween;
 using UnityEngine;
 
 /// <summary>
@@ -50,22 +51,22 @@ public class GameOverMenu : MonoBehaviour
     private void OnEnable()
     {
         this.backButton.OnClick += GameData.LoadStartSurface;
-        this.retryButton.OnClick += this.OnReSet;
+        this.retryButton.OnClick += this.OnRetry;
         this.chooseButton.OnClick += GameData.LoadChooseLevel;
     }
 
     private void OnDisable()
     {
         this.backButton.OnClick -= GameData.LoadStartSurface;
-        this.retryButton.OnClick -= this.OnReSet;
+        this.retryButton.OnClick -= this.OnRetry;
         this.chooseButton.OnClick -= GameData.LoadChooseLevel;
     }
 
     private void Start()
     {
-        // Zero x/y scale keeps the panel invisible until StartShowPauseMenu restores it when the
+        // Zero x/y scale keeps the panel invisible until StartShowGameOverMenu restores it when the
         // background tween starts.
-        base.transform.localScale = new Vector3(0f, 0f, 1f);
+        transform.localScale = new Vector3(0f, 0f, 1f);
         this.tempPosition = this.retryButton.transform.localPosition;
         tempPosition.x = tweenVector[0].y;
         this.retryButton.transform.localPosition = tempPosition;
@@ -89,7 +90,7 @@ public class GameOverMenu : MonoBehaviour
         menuChange.volume = GameData.soundValue;
     }
 
-    private void OnReSet()
+    private void OnRetry()
     {
         GameData.InstantiateLoading(new Vector3(-12.13993f, -27.93769f, -4f));
         StartCoroutine(GameData.WaitAndLoadLevel(1.2f));
@@ -105,7 +106,7 @@ public class GameOverMenu : MonoBehaviour
             {
                 // This MoveTo has no target position and serves as a 0.5 s timer whose oncomplete
                 // calls PlayGameOverSound on this object.
-                Hashtable args = iTween.Hash(new object[] { "name", "playGameOverSound", "time", 0.5, "oncomplete", "PlayGameOverSound" });
+                Hashtable args = iTween.Hash("name", "playGameOverSound", "time", 0.5, "oncomplete", "PlayGameOverSound");
                 iTween.MoveTo(gameObject, args);
             }
         }
@@ -120,38 +121,36 @@ public class GameOverMenu : MonoBehaviour
 
     public void Show()
     {
-        string prefabResourcePath = "housead";
-
-        GameObject prefab = Resources.Load(prefabResourcePath) as GameObject;
+        GameObject prefab = Resources.Load("housead") as GameObject;
         Instantiate(prefab);
 
         GameMain.GetInstance().HideTip();
         this.collider.transform.localScale = Vector3.one;
         // The background grows over 0.25 s; its OnPlay callback makes the panel visible and sets
         // GameData.isStop.
-        Holoville.HOTween.HOTween.To(menubg.transform, this.m_time * 0.5f, new Holoville.HOTween.TweenParms().Prop("localScale", Vector3.one).OnPlay(new Holoville.HOTween.Core.TweenDelegate.TweenCallback(StartShowPauseMenu)));
+        HOTween.To(menubg.transform, this.m_time * 0.5f, new TweenParms().Prop("localScale", Vector3.one).OnPlay(StartShowGameOverMenu));
         this.tempPosition = this.gameoverTip.gameObject.transform.localPosition;
         this.tempPosition.x = tweenVector[3].x;
         // The tip and buttons slide in one after another with delays of 0.25, 0.5, 0.75 and 1.0 s,
         // each playing the click sound as it starts.
-        Holoville.HOTween.HOTween.To(gameoverTip.transform, this.m_time, new Holoville.HOTween.TweenParms().Prop("localPosition", this.tempPosition).OnPlay(new Holoville.HOTween.Core.TweenDelegate.TweenCallback(this.PlayEffect)).Ease(Holoville.HOTween.EaseType.EaseOutBounce).Delay(this.m_time * 0.5f));
+        HOTween.To(gameoverTip.transform, this.m_time, new TweenParms().Prop("localPosition", this.tempPosition).OnPlay(this.PlayEffect).Ease(EaseType.EaseOutBounce).Delay(this.m_time * 0.5f));
 
         this.tempPosition = this.backButton.gameObject.transform.localPosition;
         this.tempPosition.x = tweenVector[2].x;
-        Holoville.HOTween.HOTween.To(this.backButton.transform, this.m_time, new Holoville.HOTween.TweenParms().Prop("localPosition", this.tempPosition).OnPlay(new Holoville.HOTween.Core.TweenDelegate.TweenCallback(this.PlayEffect)).Ease(Holoville.HOTween.EaseType.EaseOutBounce).Delay(this.m_time * 1f));
+        HOTween.To(this.backButton.transform, this.m_time, new TweenParms().Prop("localPosition", this.tempPosition).OnPlay(this.PlayEffect).Ease(EaseType.EaseOutBounce).Delay(this.m_time * 1f));
 
         this.tempPosition = this.chooseButton.gameObject.transform.localPosition;
         this.tempPosition.x = tweenVector[1].x;
-        Holoville.HOTween.HOTween.To(this.chooseButton.transform, this.m_time, new Holoville.HOTween.TweenParms().Prop("localPosition", this.tempPosition).OnPlay(new Holoville.HOTween.Core.TweenDelegate.TweenCallback(this.PlayEffect)).Ease(Holoville.HOTween.EaseType.EaseOutBounce).Delay(this.m_time * 1.5f));
+        HOTween.To(this.chooseButton.transform, this.m_time, new TweenParms().Prop("localPosition", this.tempPosition).OnPlay(this.PlayEffect).Ease(EaseType.EaseOutBounce).Delay(this.m_time * 1.5f));
 
         this.tempPosition = this.retryButton.gameObject.transform.localPosition;
         this.tempPosition.x = tweenVector[0].x;
-        Holoville.HOTween.HOTween.To(this.retryButton.transform, this.m_time, new Holoville.HOTween.TweenParms().Prop("localPosition", this.tempPosition).OnPlay(new Holoville.HOTween.Core.TweenDelegate.TweenCallback(this.PlayEffect)).Ease(Holoville.HOTween.EaseType.EaseOutBounce).Delay(this.m_time * 2f));
+        HOTween.To(this.retryButton.transform, this.m_time, new TweenParms().Prop("localPosition", this.tempPosition).OnPlay(this.PlayEffect).Ease(EaseType.EaseOutBounce).Delay(this.m_time * 2f));
     }
 
-    private void StartShowPauseMenu()
+    private void StartShowGameOverMenu()
     {
-        base.gameObject.transform.localScale = Vector3.one;
+        gameObject.transform.localScale = Vector3.one;
         GameData.isStop = true;
     }
 

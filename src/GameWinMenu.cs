@@ -1,5 +1,4 @@
 using Holoville.HOTween;
-using Holoville.HOTween.Core;
 using UnityEngine;
 
 /// <summary>
@@ -49,7 +48,7 @@ public class GameWinMenu : MonoBehaviour
         Application.LoadLevel("ChooseLevel");
     }
 
-    private void LoadStartSuiface()
+    private void LoadStartSurface()
     {
         Application.LoadLevel("StartSurface");
     }
@@ -80,9 +79,7 @@ public class GameWinMenu : MonoBehaviour
     {
         // Detaching from the parent keeps the panel from following the parent's transform.
         transform.parent = null;
-        string prefabResourcePath = "housead";
-
-        GameObject prefab = Resources.Load(prefabResourcePath) as GameObject;
+        GameObject prefab = Resources.Load("housead") as GameObject;
         Instantiate(prefab);
 
         Car.GetInstance().StopWhistle();
@@ -123,7 +120,7 @@ public class GameWinMenu : MonoBehaviour
         SaveGrade();
         Sequence mySequence = new Sequence();
 
-        mySequence.Append(Holoville.HOTween.HOTween.To(menubg.transform, this.m_time * 0.8f, new Holoville.HOTween.TweenParms().Prop("localScale", Vector3.one).Ease(Holoville.HOTween.EaseType.EaseOutBounce).OnComplete(PlayEffect)));
+        mySequence.Append(HOTween.To(menubg.transform, this.m_time * 0.8f, new TweenParms().Prop("localScale", Vector3.one).Ease(EaseType.EaseOutBounce).OnComplete(PlayEffect)));
         // A grade outside 0-3 adds no star tweens, but still sets the button start times below.
         switch (grade)
         {
@@ -131,18 +128,18 @@ public class GameWinMenu : MonoBehaviour
                 break;
 
             case 1:
-                mySequence.Append(Holoville.HOTween.HOTween.To(stars[0].gameObject.transform, this.m_time * 0.8f, new Holoville.HOTween.TweenParms().Prop("localScale", Vector3.one).Ease(Holoville.HOTween.EaseType.EaseOutBounce).OnComplete(Play1)));
+                mySequence.Append(HOTween.To(stars[0].gameObject.transform, this.m_time * 0.8f, new TweenParms().Prop("localScale", Vector3.one).Ease(EaseType.EaseOutBounce).OnComplete(Play1)));
                 break;
 
             case 2:
-                mySequence.Append(Holoville.HOTween.HOTween.To(stars[0].gameObject.transform, this.m_time * 0.8f, new Holoville.HOTween.TweenParms().Prop("localScale", Vector3.one).Ease(Holoville.HOTween.EaseType.EaseOutBounce).OnComplete(Play1)));
-                mySequence.Append(Holoville.HOTween.HOTween.To(stars[1].gameObject.transform, this.m_time * 0.8f, new Holoville.HOTween.TweenParms().Prop("localScale", Vector3.one).Ease(Holoville.HOTween.EaseType.EaseOutBounce).OnComplete(Play2)));
+                mySequence.Append(HOTween.To(stars[0].gameObject.transform, this.m_time * 0.8f, new TweenParms().Prop("localScale", Vector3.one).Ease(EaseType.EaseOutBounce).OnComplete(Play1)));
+                mySequence.Append(HOTween.To(stars[1].gameObject.transform, this.m_time * 0.8f, new TweenParms().Prop("localScale", Vector3.one).Ease(EaseType.EaseOutBounce).OnComplete(Play2)));
                 break;
 
             case 3:
-                mySequence.Append(Holoville.HOTween.HOTween.To(stars[0].gameObject.transform, this.m_time * 0.8f, new Holoville.HOTween.TweenParms().Prop("localScale", Vector3.one).Ease(Holoville.HOTween.EaseType.EaseOutBounce).OnComplete(Play1)));
-                mySequence.Append(Holoville.HOTween.HOTween.To(stars[1].gameObject.transform, this.m_time * 0.8f, new Holoville.HOTween.TweenParms().Prop("localScale", Vector3.one).Ease(Holoville.HOTween.EaseType.EaseOutBounce).OnComplete(Play2)));
-                mySequence.Append(Holoville.HOTween.HOTween.To(stars[2].gameObject.transform, this.m_time * 0.8f, new Holoville.HOTween.TweenParms().Prop("localScale", Vector3.one).Ease(Holoville.HOTween.EaseType.EaseOutBounce).OnComplete(Play3)));
+                mySequence.Append(HOTween.To(stars[0].gameObject.transform, this.m_time * 0.8f, new TweenParms().Prop("localScale", Vector3.one).Ease(EaseType.EaseOutBounce).OnComplete(Play1)));
+                mySequence.Append(HOTween.To(stars[1].gameObject.transform, this.m_time * 0.8f, new TweenParms().Prop("localScale", Vector3.one).Ease(EaseType.EaseOutBounce).OnComplete(Play2)));
+                mySequence.Append(HOTween.To(stars[2].gameObject.transform, this.m_time * 0.8f, new TweenParms().Prop("localScale", Vector3.one).Ease(EaseType.EaseOutBounce).OnComplete(Play3)));
                 break;
 
             default:
@@ -153,16 +150,16 @@ public class GameWinMenu : MonoBehaviour
         // Button start times move later with the grade. With m_time 0.5 and grade 2, back starts
         // at 1.0 s, choose at 1.5 s, reset at 1.75 s, next at 2.0 s, before each tween's own
         // Delay.
-        mySequence.Insert(this.m_time * grade, Holoville.HOTween.HOTween.To(this.backButton.transform, this.m_time, new Holoville.HOTween.TweenParms().Prop("localPosition", this.tempPosition).Ease(Holoville.HOTween.EaseType.EaseOutBounce).OnComplete(PlayEffect)));
+        mySequence.Insert(this.m_time * grade, HOTween.To(this.backButton.transform, this.m_time, new TweenParms().Prop("localPosition", this.tempPosition).Ease(EaseType.EaseOutBounce).OnComplete(PlayEffect)));
         this.tempPosition = this.chooseButton.gameObject.transform.localPosition;
         this.tempPosition.x = tweenVector[2].x;
-        mySequence.Insert(this.m_time * grade + m_time, Holoville.HOTween.HOTween.To(this.chooseButton.transform, this.m_time, new Holoville.HOTween.TweenParms().Prop("localPosition", this.tempPosition).Ease(Holoville.HOTween.EaseType.EaseOutBounce).OnComplete(PlayEffect).Delay(this.m_time * 0.5f)));
+        mySequence.Insert(this.m_time * grade + m_time, HOTween.To(this.chooseButton.transform, this.m_time, new TweenParms().Prop("localPosition", this.tempPosition).Ease(EaseType.EaseOutBounce).OnComplete(PlayEffect).Delay(this.m_time * 0.5f)));
         this.tempPosition = this.resetButton.gameObject.transform.localPosition;
         this.tempPosition.x = tweenVector[1].x;
-        mySequence.Insert(this.m_time * grade + m_time * 1.5f, Holoville.HOTween.HOTween.To(this.resetButton.transform, this.m_time, new Holoville.HOTween.TweenParms().Prop("localPosition", this.tempPosition).Ease(Holoville.HOTween.EaseType.EaseOutBounce).OnComplete(PlayEffect).Delay(this.m_time * 1.5f)));
+        mySequence.Insert(this.m_time * grade + m_time * 1.5f, HOTween.To(this.resetButton.transform, this.m_time, new TweenParms().Prop("localPosition", this.tempPosition).Ease(EaseType.EaseOutBounce).OnComplete(PlayEffect).Delay(this.m_time * 1.5f)));
         this.tempPosition = this.nextButton.gameObject.transform.localPosition;
         this.tempPosition.x = tweenVector[0].x;
-        mySequence.Insert(this.m_time * grade + m_time * 2f, Holoville.HOTween.HOTween.To(nextButton.transform, this.m_time, new Holoville.HOTween.TweenParms().Prop("localPosition", this.tempPosition).Ease(Holoville.HOTween.EaseType.EaseOutBounce).OnComplete(PlayEffect).Delay(this.m_time * 2.5f)));
+        mySequence.Insert(this.m_time * grade + m_time * 2f, HOTween.To(nextButton.transform, this.m_time, new TweenParms().Prop("localPosition", this.tempPosition).Ease(EaseType.EaseOutBounce).OnComplete(PlayEffect).Delay(this.m_time * 2.5f)));
 
         mySequence.Play();
     }
