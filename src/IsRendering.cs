@@ -27,13 +27,12 @@ public class IsRendering : MonoBehaviour
             // hint shows, inCameraView stays true and this check no longer runs.
             if (lastTime != curTime)
             {
-                distance = (Vector3.Distance(base.gameObject.transform.position, Car.GetInstance().gameObject.transform.position));
+                distance = Vector3.Distance(gameObject.transform.position, Car.GetInstance().gameObject.transform.position);
                 if (distance < 40)
                 {
                     this.inCameraView = true;
 
                     GameMain.GetInstance().OnShowTip(tipName, 3);
-                    IsRendering isr = GetComponent<IsRendering>();
                 }
             }
             else

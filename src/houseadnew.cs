@@ -42,12 +42,12 @@ public class houseadnew: MonoBehaviour
 
 		yield return www;
 
-		string[] arr =(www.text.Split (new string[]{"-vg-"},System.StringSplitOptions.None));
+		string[] arr =www.text.Split (new string[]{"-vg-"},System.StringSplitOptions.None);
 		if(arr.Length<3) yield break;
 
-		bannerurl=arr[1].ToString();
+		bannerurl=arr[1];
 
-		www = new WWW (arr[2].ToString());
+		www = new WWW (arr[2]);
 
 		bannerimg=new Texture2D(300,250,TextureFormat.ARGB32,false);
 
@@ -56,7 +56,6 @@ public class houseadnew: MonoBehaviour
 		www.LoadImageIntoTexture (bannerimg);
 
 		print ("start "+Screen.width);
-		float ratioscale=1;
 
 
 
@@ -64,7 +63,6 @@ public class houseadnew: MonoBehaviour
 			newObjectWidth = bwidth;
 
 			newObjectHeight =bheight;
-		Vector3 scale= new Vector3(Screen.width/800,Screen.height/600,1);
 
 		loadedinfo=true;
 		
