@@ -10,7 +10,7 @@ public class FlashControl : MonoBehaviour {
 	
 	public Color lightColor;
 	
-	int i = 5;
+	int frame = 5;
 	
 	public int FlashSpeed =10;
 	
@@ -31,28 +31,28 @@ public class FlashControl : MonoBehaviour {
 	
 	   if(inflash)
 	   {
-               // One frame dark at i = 0 and one light at FlashSpeed/2 per cycle of FlashSpeed
-               // frames; with 10 the colour changes every 5 frames.
-               if (i == 0)
+               // Dark at frame 0 and light at FlashSpeed/2, in a cycle of FlashSpeed frames; with
+               // 10 the colour changes every 5 frames.
+               if (frame == 0)
                {
 				  
 				  sprite.color=darkColor;
 				  
                }
-               else if (i == FlashSpeed / 2)
+               else if (frame == FlashSpeed / 2)
                {
                  sprite.color=lightColor;
                }
 
-               i += 1;
-               i = i % FlashSpeed;
+               frame += 1;
+               frame = frame % FlashSpeed;
 	   }
 }
 	
 	public void StartFlash()
 	{
 		inflash=true;
-		i=0;
+		frame=0;
 		
 	}
 	/// <summary>
@@ -61,7 +61,7 @@ public class FlashControl : MonoBehaviour {
 	public void StopFlash()
 	{
 		inflash=false;
-		i=0;
+		frame=0;
 		sprite.color=darkColor;
 	}
 }

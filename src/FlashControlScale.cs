@@ -12,7 +12,7 @@ public class FlashControlScale : MonoBehaviour {
 	
 	public int upOrDown;
     
-    int i = 5;
+    int frame = 5;
 
     public int flashSpeed = 10;
     

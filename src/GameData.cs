@@ -34,9 +34,9 @@ public class GameData : MonoBehaviour
 	
 	public static int totalLevel =20;
 
-	public static bool isDebugVersioin = false;
+	public static bool isDebugVersion = false;
 	
-	public static bool isEnglisgVersion = false;
+	public static bool isEnglishVersion = false;
 	
 	
 	public static string[] gameOverMsg={"You just bumped\ninto a passer-by.","You just bumped\ninto a dog.","Ambulance crash.","Timeout"};

@@ -149,7 +149,7 @@ public class GameMain : MonoBehaviour {
 		
 	}
 	
-	void OnGasDown(tk2dButton soure)
+	void OnGasDown(tk2dButton source)
 	{
 		
 	  gasButton.GetComponent<tk2dSprite>().color=new Color(1,1,1,1f);
@@ -171,7 +171,7 @@ public class GameMain : MonoBehaviour {
 	}
 	
 	bool isMotoSoundPlaying=false;
-	void OnGasUp(tk2dButton soure)
+	void OnGasUp(tk2dButton source)
 	{
 	  
 	  gasButton.GetComponent<tk2dSprite>().color=new Color(1,1,1,0.6f);
@@ -181,14 +181,14 @@ public class GameMain : MonoBehaviour {
         
     }
 	
-	void OnBreakDown(tk2dButton soure)
+	void OnBreakDown(tk2dButton source)
 	{
 	    // 100 is the hard-brake value; Update compares it exactly to light the brake lamps.
 	    carTarget.nowCarBreakToque=100;
 		breakeButton.GetComponent<tk2dSprite>().color=new Color(1,1,1,1f);
       }
 	
-	void OnBreakUp(tk2dButton soure)
+	void OnBreakUp(tk2dButton source)
 	{
 	  carTarget.nowCarBreakToque=carTarget.carBreakToque;
 	  

@@ -26,7 +26,7 @@ public class LevelButtonControl : MonoBehaviour {
 			levelNum[1].spriteId=levelNum[1].GetSpriteIdByName("Num"+level%10);
 			levelNum[0].spriteId=levelNum[0].GetSpriteIdByName("Num"+level/10);
 		}
-		if(GameData.isDebugVersioin){
+		if(GameData.isDebugVersion){
 			grade=PlayerPrefs.GetInt("DebugLevel"+level.ToString(),-1);
 		}else{
 			grade=PlayerPrefs.GetInt("Level"+level.ToString(),-1);
@@ -72,7 +72,7 @@ public class LevelButtonControl : MonoBehaviour {
 			break;
 		}
 		// Runs after the switch so the debug build always shows every level unlocked.
-		if(GameData.isDebugVersioin){
+		if(GameData.isDebugVersion){
 			button.enabled=true;
 			lockSprte.renderer.enabled=false;
 			star1.renderer.enabled=true;

@@ -15,10 +15,10 @@ public class YellowLineControl : MonoBehaviour {
 			center.y = transform.position.y;
 			transform.position = center;
 			
-			Vector3 xDir = transform.localScale;
+			Vector3 scale = transform.localScale;
 			// Scale x is twice the end distance, e.g. ends 3 units apart give 6.
-			xDir.x = (bothEnds[0].position - bothEnds[1].position).magnitude * 2;
-			transform.localScale = xDir;
+			scale.x = (bothEnds[0].position - bothEnds[1].position).magnitude * 2;
+			transform.localScale = scale;
 			
 			Vector3 lookup = bothEnds[0].position - bothEnds[1].position;
 			lookup.y = 0;

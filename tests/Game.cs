@@ -23,7 +23,7 @@ static class Game
 	{
 		Engine.Reset();
 		GameData.isOnSound = GameData.isOnBgm = GameData.isPC = true;
-		GameData.isDebugVersioin = false;
+		GameData.isDebugVersion = false;
 		GameData.currentLevel = 1;
 		GameData.Reset();
 		changeScene.changeSceneName = "sad";

@@ -43,7 +43,7 @@ public class RuleTests
 	public void ALevelOpensOnceTheOneBeforeHasAGradeAboveZero(int gradeBefore, bool debug, bool open)
 	{
 		Game.Boot();
-		GameData.isDebugVersioin = debug;
+		GameData.isDebugVersion = debug;
 		PlayerPrefs.SetInt("Level4", gradeBefore);
 		Game.Do("click Play", "wait 0.1");
 		var button = Game.Get<LevelButtonControl>("Button_5");
