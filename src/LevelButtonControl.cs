@@ -18,9 +18,9 @@ public class LevelButtonControl : MonoBehaviour {
 		// Everything after the first seven characters of the button's name must be the level
 		// number, or Convert throws.
 		level=System.Convert.ToInt32(button.name.Substring(7));
+		// Two-digit levels use both digit sprites, e.g. 12 sets levelNum[0] to "Num1" and
+		// levelNum[1] to "Num2".
 		if(level<10){
-			// Two-digit levels use both digit sprites, e.g. 12 sets levelNum[0] to "Num1" and
-			// levelNum[1] to "Num2".
 			levelNum[0].spriteId=levelNum[0].GetSpriteIdByName("Num"+level%10);
 		}else{
 			levelNum[1].spriteId=levelNum[1].GetSpriteIdByName("Num"+level%10);

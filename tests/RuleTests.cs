@@ -1,4 +1,4 @@
-// The rules the jobs rest on, at their boundaries.
+// The rules the features rest on, at their boundaries.
 using UnityEngine;
 using Xunit;
 

@@ -1,10 +1,10 @@
-// One test for each of the game's jobs, run from the start's scenes on typed commands.
+// One test for each of the game's features, run from the start's scenes on typed commands.
 using System.Linq;
 using Stubs;
 using UnityEngine;
 using Xunit;
 
-public class JobTests
+public class FeatureTests
 {
 	[Fact]
 	public void MenusToggleSoundAndOpenHelp()
