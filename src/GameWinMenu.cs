@@ -48,7 +48,7 @@ public class GameWinMenu : MonoBehaviour
         Application.LoadLevel("ChooseLevel");
     }
 
-    private void LoadStartSurface()
+    private void LoadStartSuiface()
     {
         Application.LoadLevel("StartSurface");
     }
