@@ -8,7 +8,6 @@ public class PanCtrl : MonoBehaviour
 {
     public float angle;
 
-    private float deltaAngle;
     private Vector2 panCenter;
     private Vector2 currentPoint;
 
@@ -101,10 +100,9 @@ public class PanCtrl : MonoBehaviour
                 direction = -1;
             }
 
-            deltaAngle = direction * Vector2.Angle(currentPoint, lastPoint);
+            float deltaAngle = direction * Vector2.Angle(currentPoint, lastPoint);
 
             angle = angle + deltaAngle;
-            deltaAngle = 0;
             // The current point becomes the next frame's reference, so each frame adds only that
             // frame's change.
             lastPoint = currentPoint;
